@@ -62,8 +62,11 @@ namespace UnityEngine
                 for (int i = 0; i < 3; i++)
                 {
                     holdsOrigin &= origin[i] > min[i] && origin[i] < max[i];
-                    if (direction[i] == 0 && (origin[i] < min[i] || origin[i] > max[i])) far = -1;
-                    if (direction[i] == 0) continue;
+                    if (direction[i] == 0)
+                    {
+                        if (origin[i] < min[i] || origin[i] > max[i]) far = -1;
+                        continue;
+                    }
                     float a = (min[i] - origin[i]) / direction[i], b = (max[i] - origin[i]) / direction[i];
                     near = Math.Max(near, Math.Min(a, b));
                     far = Math.Min(far, Math.Max(a, b));
