@@ -1,4 +1,4 @@
-// The start: does the Unity host's part and no more. It builds the game's scenes as Unity would load them,
+// The start: does the Unity host's part. It builds the game's scenes as Unity would load them,
 // runs one frame of 1/50 s per typed line and prints what the screen and the speakers would show.
 using System;
 using System.Collections.Generic;
@@ -78,8 +78,6 @@ public static class Game
         var menu = Add<TitleScreenButton>("menu");
         menu.SceneName = "level";
         menu.campaign = Add<Button>("campaign");
-        menu.multiplayer = Add<Button>("multiplayer");
-        menu.options = Add<Button>("options");
         menu.exit = Add<Button>("exit");
         menu.campaign.onClick = menu.SceneChange;
         menu.exit.onClick = menu.Close;

@@ -7,7 +7,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    // The host's handle: the running scene, one frame at a time.
     public static class Host
     {
         class Routine { public IEnumerator body; public MonoBehaviour owner; public double due; }
@@ -62,7 +61,6 @@ namespace UnityEngine
             routines.Add(r);
         }
 
-        // Unity's messages are the scripts' own methods, found by name.
         internal static void Send(Component c, string message, params object[] args) =>
             c.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(c, args);
 
@@ -83,7 +81,7 @@ namespace UnityEngine
         static HashSet<string> held = new HashSet<string>(), last = new HashSet<string>();
         static Dictionary<string, float> axes = new Dictionary<string, float>();
 
-        // The host's part: the buttons held and the axes' values for the coming frame.
+        // The host's part: the input for the coming frame.
         public static void Set(IEnumerable<string> buttons, Dictionary<string, float> values)
         {
             held = new HashSet<string>(buttons);

@@ -12,13 +12,12 @@ namespace UnityEngine
         // The scripts destroy at once: t is always 0 there.
         public static void Destroy(Object obj, float t = 0)
         {
-            if (obj is GameObject gameObject) gameObject.Leave();
+            ((GameObject)obj).Leave();
         }
 
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
-            var copy = new GameObject(original.name + "(Clone)") { tag = original.tag, layer = original.layer };
-            copy.SetActive(original.activeSelf);
+            var copy = new GameObject(original.name + "(Clone)");
             copy.transform.localPosition = position;
             copy.transform.localRotation = rotation;
             foreach (var component in original.components)

@@ -28,11 +28,9 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public bool useGravity = true;
-        public float mass = 1;
         internal List<Collider> touching = new List<Collider>(), inside = new List<Collider>();
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) =>
-            velocity += force * ((mode == ForceMode.Acceleration ? 1 : 1 / mass) * Time.deltaTime);
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) => velocity += force * Time.deltaTime;
     }
 
     public class Collision
@@ -78,7 +76,7 @@ namespace UnityEngine
             return hitInfo.transform != null;
         }
 
-        // Moves each body one axis at a time; a move into a solid is taken back to the solid's face.
+        // Moves each body one axis at a time, back to the face of a solid that it runs into.
         internal static void Step(float dt)
         {
             var colliders = Colliders();
