@@ -101,8 +101,8 @@ public static class Game
         view.transform.localPosition = new Vector3(0, 0.5f, 0);
         var clamp = view.gameObject.AddComponent<CameraClamp>();
         clamp.view = view;
-        clamp.UpperRange = 0.45f;
-        clamp.LowerRange = -0.45f;
+        clamp.UpperRange = 50;
+        clamp.LowerRange = -50;
         var gun = Add<GunScript>("gun", view.gameObject);
         gun.transform.localPosition = gun.defaultPos = new Vector3(0.4f, -0.3f, 0.8f);
         gun.aimPos = new Vector3(0, -0.2f, 0.6f);
@@ -140,10 +140,9 @@ public static class Game
         string[] things = { "door", "enemy", "ammo box", "health box" };
         show = () =>
         {
-            var pitch = view.transform.localEulerAngles.x;
             return $"level | {move.healthCounter.text} | {gun.ammocounter.text} | {(move.itemIndicate.gameObject.activeSelf ? move.itemIndicate.text : "no item")}" +
                 $" | capture {capture.text} | pos {player.transform.position} yaw {player.transform.localEulerAngles.y:F0}" +
-                $" pitch {(pitch > 180 ? pitch - 360 : pitch):F1} {(move.grounded ? "grounded" : "airborne")}" +
+                $" pitch {Mathf.DeltaAngle(0, view.transform.localEulerAngles.x):F1} {(move.grounded ? "grounded" : "airborne")}" +
                 $" | cam {view.transform.localPosition} gun {gun.transform.localPosition} | reticle {(gun.reticle.gameObject.activeSelf ? "on" : "off")}" +
                 $" | bar {gun.ammoreloadbar.color} | left: {string.Join(", ", things.Where(n => Host.objects.Exists(o => o.name == n)))}" +
                 $" | smoke {Host.objects.Count(o => o.name == "smoke(Clone)")}" + Sounds();

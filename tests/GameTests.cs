@@ -136,7 +136,7 @@ public class GameTests
     public void CameraClampTurnsAViewPitchedPastItsRangesBackInTheSameFrame()
     {
         Level();
-        Assert.Contains("pitch 53.4", Game.Step("100*Mouse Y=1"));
-        Assert.Contains("pitch -53.4", Game.Step("200*Mouse Y=-1"));
+        Assert.Contains("pitch 49.9", Game.Step("100*Mouse Y=1,Mouse X=1"));
+        Assert.Contains("pitch -49.9", Game.Step("200*Mouse Y=-1"));
     }
 }

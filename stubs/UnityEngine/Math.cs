@@ -99,6 +99,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
+        public static float DeltaAngle(float current, float target) => ((target - current) % 360 + 540) % 360 - 180;
     }
 
     public static class Random

@@ -11,18 +11,20 @@ public class CameraClamp : MonoBehaviour
     {
         
     }
+    float pitch => Mathf.DeltaAngle(0, view.transform.rotation.eulerAngles.x);
+
     private void Update()
     {
-        if (view.transform.rotation.x > UpperRange)
+        if (pitch > UpperRange)
         {
-            while (view.transform.rotation.x > UpperRange)
+            while (pitch > UpperRange)
             {
                 this.view.transform.Rotate(new Vector3(-0.1f, 0, 0));
             }
         }
-        if (view.transform.rotation.x < LowerRange)
+        if (pitch < LowerRange)
         {
-            while (view.transform.rotation.x < LowerRange)
+            while (pitch < LowerRange)
             {
                 this.view.transform.Rotate(new Vector3(0.1f, 0, 0));
             }
