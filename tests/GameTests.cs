@@ -96,7 +96,7 @@ public class GameTests
         Game.Step("55*");
         Assert.Contains("left: enemy, ammo box", Game.Step("Fire1"));
         Game.Step("55*");
-        Assert.Contains("left: ammo box", Game.Step("Fire1"));
+        Assert.Contains("left: ammo box", Game.Step("ControllerFire1=1"));
         Game.Step("55*");
         Assert.Matches("Ammo: 0 .* sounds: gun click", Game.Step("Fire1"));
     }

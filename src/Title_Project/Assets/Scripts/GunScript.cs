@@ -79,6 +79,10 @@ public class GunScript : MonoBehaviour
                     {
                         Destroy(willber.transform.gameObject);
                     }
+                    if(willber.transform.gameObject.CompareTag("enemy"))
+                    {
+                        willber.transform.gameObject.GetComponent<EnemyScript>().health -= 1;
+                    }
                 }
                 shotsounder.Play();
                 StartCoroutine(recoil());
