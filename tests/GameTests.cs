@@ -130,6 +130,8 @@ public class GameTests
         Game.Step("20*Vertical=-1");
         Assert.Contains("capture 2 |", Game.Step("200*"));
         Assert.Contains("capture 3 |", Game.Step("100*"));
+        Game.Step("50*Vertical=1");
+        Assert.Contains("capture 3 |", Game.Step("200*"));
     }
 
     [Fact]

@@ -103,17 +103,20 @@ namespace UnityEngine
                 foreach (var c in body.touching.Except(blocked)) Touch("OnCollisionExit", me, c);
                 body.touching = blocked;
                 var inside = Overlapping(colliders, me, true);
-                foreach (var c in inside.Except(body.inside))
-                {
-                    Host.Send(c.gameObject, "OnTriggerEnter", me);
-                    Host.Send(me.gameObject, "OnTriggerEnter", c);
-                }
+                foreach (var c in inside.Except(body.inside)) Meet("OnTriggerEnter", me, c);
+                foreach (var c in body.inside.Except(inside)) Meet("OnTriggerExit", me, c);
                 body.inside = inside;
             }
         }
 
         static List<Collider> Overlapping(List<Collider> colliders, Collider me, bool trigger) =>
             colliders.FindAll(c => c != me && c.isTrigger == trigger && c.gameObject.live && c.Overlaps(me));
+
+        static void Meet(string message, Collider me, Collider other)
+        {
+            Host.Send(other.gameObject, message, me);
+            Host.Send(me.gameObject, message, other);
+        }
 
         static void Touch(string message, Collider me, Collider other)
         {

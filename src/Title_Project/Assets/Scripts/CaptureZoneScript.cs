@@ -32,7 +32,10 @@ public class CaptureZoneScript : MonoBehaviour
         {
             playerin = true;
         }
-        else
+    }
+    private void OnTriggerExit(Collider other)
+    {
+        if(other.gameObject.CompareTag("Player"))
         {
             playerin = false;
         }
