@@ -88,7 +88,7 @@ public static class Game
 
     static void Level()
     {
-        Box("ground", "ground", new Vector3(0, -0.5f, 0), new Vector3(60, 1, 60));
+        foreach (var z in new[] { -13, 17 }) Box("ground", "ground", new Vector3(0, -0.5f, z), new Vector3(60, 1, 30));
         var player = Box("player", "Player", new Vector3(0, 1.2f, 0), new Vector3(1, 2, 1)).gameObject;
         player.AddComponent<Rigidbody>();
         var move = player.AddComponent<NewPlayerMovement>();

@@ -68,6 +68,9 @@ public class GameTests
         Game.Step("Jump");
         Assert.Contains("pos (0.00, 1.00, 0.00) yaw 0 pitch 0.0 grounded", Game.Step("30*"));
         Assert.Contains("gun (0.40, -0.30, 0.80)", Game.Step("25*"));
+        Game.Step("40*Vertical=1");
+        Game.Step("Jump");
+        Assert.Contains("pos (0.00, 2.", Game.Step("25*"));
     }
 
     [Fact]

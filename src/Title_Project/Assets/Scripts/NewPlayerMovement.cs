@@ -15,6 +15,7 @@ public class NewPlayerMovement : MonoBehaviour
     Rigidbody rb;
 
     public bool grounded;
+    int groundcount;
     float rotatVert;
     public bool shooting;
 
@@ -83,6 +84,7 @@ public class NewPlayerMovement : MonoBehaviour
     {
         if(collision.gameObject.CompareTag("ground") == true)
         {
+            groundcount++;
             grounded = true;
             if(hitfirst == false)
             {
@@ -110,7 +112,7 @@ public class NewPlayerMovement : MonoBehaviour
     {
         if(collision.gameObject.CompareTag("ground") == true)
         {
-            grounded = false;
+            grounded = --groundcount > 0;
             gun.GetComponent<GunScript>().aimPos.y += 0.02f;
             gun.GetComponent<GunScript>().defaultPos.y += 0.1f;
         }
