@@ -138,15 +138,12 @@ public static class Game
         zone.isTrigger = true;
         var capture = zone.gameObject.AddComponent<CaptureZoneScript>().capturerate = Label("capture", "0");
         string[] things = { "door", "enemy", "ammo box", "health box" };
-        show = () =>
-        {
-            return $"level | {move.healthCounter.text} | {gun.ammocounter.text} | {(move.itemIndicate.gameObject.activeSelf ? move.itemIndicate.text : "no item")}" +
-                $" | capture {capture.text} | pos {player.transform.position} yaw {player.transform.localEulerAngles.y:F0}" +
-                $" pitch {Mathf.DeltaAngle(0, view.transform.localEulerAngles.x):F1} {(move.grounded ? "grounded" : "airborne")}" +
-                $" | cam {view.transform.localPosition} gun {gun.transform.localPosition} | reticle {(gun.reticle.gameObject.activeSelf ? "on" : "off")}" +
-                $" | bar {gun.ammoreloadbar.color} | left: {string.Join(", ", things.Where(n => Host.objects.Exists(o => o.name == n)))}" +
-                $" | smoke {Host.objects.Count(o => o.name == "smoke(Clone)")}" + Sounds();
-        };
+        show = () => $"level | {move.healthCounter.text} | {gun.ammocounter.text} | {(move.itemIndicate.gameObject.activeSelf ? move.itemIndicate.text : "no item")}" +
+            $" | capture {capture.text} | pos {player.transform.position} yaw {player.transform.localEulerAngles.y:F0}" +
+            $" pitch {Mathf.DeltaAngle(0, view.transform.localEulerAngles.x):F1} {(move.grounded ? "grounded" : "airborne")}" +
+            $" | cam {view.transform.localPosition} gun {gun.transform.localPosition} | reticle {(gun.reticle.gameObject.activeSelf ? "on" : "off")}" +
+            $" | bar {gun.ammoreloadbar.color} | left: {string.Join(", ", things.Where(n => Host.objects.Exists(o => o.name == n)))}" +
+            $" | smoke {Host.objects.Count(o => o.name == "smoke(Clone)")}" + Sounds();
     }
 
     static T Add<T>(string name, GameObject parent = null) where T : Component, new()
