@@ -72,16 +72,16 @@ public class GunScript : MonoBehaviour
                 ammo -= 1;
                 int mask = 1 << 9;
                 mask = ~mask;
-                RaycastHit willber;
-                if (Physics.Raycast(playerview.transform.position, playerview.transform.TransformDirection(Vector3.forward), out willber, 1000f, mask))
+                RaycastHit hit;
+                if (Physics.Raycast(playerview.transform.position, playerview.transform.TransformDirection(Vector3.forward), out hit, 1000f, mask))
                 {
-                    if (willber.transform.gameObject.CompareTag("door"))
+                    if (hit.transform.gameObject.CompareTag("door"))
                     {
-                        Destroy(willber.transform.gameObject);
+                        Destroy(hit.transform.gameObject);
                     }
-                    if(willber.transform.gameObject.CompareTag("enemy"))
+                    if(hit.transform.gameObject.CompareTag("enemy"))
                     {
-                        willber.transform.gameObject.GetComponent<EnemyScript>().health -= 1;
+                        hit.transform.gameObject.GetComponent<EnemyScript>().health -= 1;
                     }
                 }
                 shotsounder.Play();
@@ -103,17 +103,17 @@ public class GunScript : MonoBehaviour
                 ammo -= 1;
                 int mask = 1 << 9;
                 mask = ~mask;
-                RaycastHit yayforme;
+                RaycastHit hit;
 
-                if (Physics.Raycast(playerview.transform.position, playerview.transform.TransformDirection(Vector3.forward), out yayforme, 1000f, mask))
+                if (Physics.Raycast(playerview.transform.position, playerview.transform.TransformDirection(Vector3.forward), out hit, 1000f, mask))
                 {
-                    if (yayforme.transform.gameObject.CompareTag("door"))
+                    if (hit.transform.gameObject.CompareTag("door"))
                     {
-                        Destroy(yayforme.transform.gameObject);
+                        Destroy(hit.transform.gameObject);
                     }
-                    if(yayforme.transform.gameObject.CompareTag("enemy"))
+                    if(hit.transform.gameObject.CompareTag("enemy"))
                     {
-                        yayforme.transform.gameObject.GetComponent<EnemyScript>().health -= 1;
+                        hit.transform.gameObject.GetComponent<EnemyScript>().health -= 1;
                     }
                 }
                 shotsounder.Play();
